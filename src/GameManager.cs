@@ -253,7 +253,7 @@ public class GameManager : MonoBehaviour {
 				if(highestScore > 999){
 					GUI.DrawTexture(new Rect(margin+415*ratio,619*ratio,40*ratio,50*ratio),num[highestThousand]);
 					GUI.DrawTexture(new Rect(margin+455*ratio,619*ratio,40*ratio,50*ratio),num[highestHundred]);
-					GUI.DrawTexture(new Rect(margin+493*ratio,619*ratio,40*ratio,50*ratio),num[highestTen]);
+					GUI.DrawTexture(new Rect(margin+495*ratio,619*ratio,40*ratio,50*ratio),num[highestTen]);
 					GUI.DrawTexture(new Rect(margin+535*ratio,619*ratio,40*ratio,50*ratio),num[highestOne]);
 				}else if(highestScore >99){
 					GUI.DrawTexture(new Rect(margin+415*ratio,619*ratio,40*ratio,50*ratio),num[highestHundred]);
