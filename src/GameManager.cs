@@ -97,9 +97,11 @@ public class GameManager : MonoBehaviour {
 		ratio = Screen.height/ 1280.0f;
 		margin = (Screen.width - 720 * ratio) / 2.0f;
 		if(fadeState == 0){//fade in
-			// With fadeTime 0.3 alpha moves by about 3.33 per second, so a full fade takes 0.3 s.
+			// With fadeTime 0.3 alpha moves by about 3.33 per second, so a full fade takes 0.3 s; it
+			// steps on the repaint alone, as OnGUI runs for each event of a frame.
 			// Clamping keeps alpha in 0..1 so the exact == 0 and == 1 checks below can be reached.
-			alpha -=  (1/fadeTime)* Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)
+				alpha -=  (1/fadeTime)* Time.deltaTime;
 			alpha = Mathf.Clamp01(alpha);
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 			if(fadeToBlack)
@@ -108,7 +110,8 @@ public class GameManager : MonoBehaviour {
 				fadeState = 3;
 		}
 		else if(fadeState == 1){
-			alpha += (1/fadeTime)* Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)
+				alpha += (1/fadeTime)* Time.deltaTime;
 			alpha = Mathf.Clamp01(alpha);
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 			if(fadeToBlack)

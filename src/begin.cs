@@ -44,7 +44,8 @@ public class begin : MonoBehaviour {
 		ratio = Screen.height/ 1280.0f;
 		margin = (Screen.width - 720 * ratio) / 2.0f;
 		if(GameManager.fadeState == 0){//fade in
-			GameManager.alpha -= (1/fadeTime)*Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)
+				GameManager.alpha -= (1/fadeTime)*Time.deltaTime;
 			GameManager.alpha = Mathf.Clamp01(GameManager.alpha);
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, GameManager.alpha);
 			if(GameManager.fadeToBlack)
@@ -57,7 +58,8 @@ public class begin : MonoBehaviour {
 			}
 		}
 		else if(GameManager.fadeState == 1){
-			GameManager.alpha += (1/fadeTime)*Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)
+				GameManager.alpha += (1/fadeTime)*Time.deltaTime;
 			GameManager.alpha = Mathf.Clamp01(GameManager.alpha);
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, GameManager.alpha);
 			if(GameManager.fadeToBlack)
@@ -97,7 +99,9 @@ public class begin : MonoBehaviour {
 				Application.Quit();
 			}
 		}else if(isStatistics){
-			if(Input.GetKeyDown(KeyCode.Escape))
+			// Closing on the repaint, the frame's last GUI event, keeps the menu's Escape from
+			// quitting on the same press.
+			if(Input.GetKeyDown(KeyCode.Escape) && Event.current.type == EventType.Repaint)
 				isStatistics = false;
 			int highestScore = PlayerPrefs.GetInt("highestScore");
 			

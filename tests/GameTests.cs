@@ -80,8 +80,8 @@ public class GameTests {
 		Press("btn_play");
 		Press("btn_statistics");
 		Assert.Equal(1, Drawn("title").alpha);
-		Assert.InRange(Drawn("btn_play").alpha, 0.9f, 0.95f);
-		Engine.Wait(0.26f);
+		Assert.InRange(Drawn("btn_play").alpha, 0.85f, 0.9f);
+		Engine.Wait(0.24f);
 		Assert.DoesNotContain(Engine.drawn, drawn => drawn.texture == "text_statistics");
 		Assert.Equal("begin", Scene());
 		Engine.Wait(0.04f);
@@ -203,7 +203,7 @@ public class GameTests {
 		Engine.Wait(1);
 		Assert.Equal(1, Sounds("se_hit"));
 		Press("btn_retry");
-		Engine.Wait(0.2f);
+		Engine.Wait(0.18f);
 		Assert.Equal(3, GameManager.gameState);
 		Assert.InRange(Drawn("black").alpha, 0.6f, 0.7f);
 		Engine.Wait(0.14f);

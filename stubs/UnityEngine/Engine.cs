@@ -53,7 +53,8 @@ namespace UnityEngine {
 			Frame();
 		}
 
-		// Start on new behaviours, FixedUpdate and a physics step, Update, then OnGUI.
+		// Start on new behaviours, FixedUpdate and a physics step, Update, then OnGUI for each GUI
+		// event: layout, the mouse-up of a tap, repaint.
 		public static void Frame () {
 			Time.deltaTime = frameTime * Time.timeScale;
 			List<MonoBehaviour> behaviours = Components<MonoBehaviour>();
@@ -66,9 +67,12 @@ namespace UnityEngine {
 			foreach(MonoBehaviour behaviour in behaviours)
 				Send(behaviour, "Update");
 			drawn.Clear();
-			foreach(MonoBehaviour behaviour in behaviours){
-				GUI.color = new Color(1, 1, 1, 1);
-				Send(behaviour, "OnGUI");
+			foreach(EventType type in Input.tap.HasValue ? new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint } : new[] { EventType.Layout, EventType.Repaint }){
+				Event.current = new Event { type = type };
+				foreach(MonoBehaviour behaviour in behaviours){
+					GUI.color = new Color(1, 1, 1, 1);
+					Send(behaviour, "OnGUI");
+				}
 			}
 			Input.tap = null;
 			Input.key = KeyCode.None;

@@ -84,18 +84,28 @@ namespace UnityEngine {
 		}
 	}
 
-	// Records each texture drawn this frame in Engine.drawn, with GUI.color's alpha.
+	// The event that OnGUI is called for: the engine calls it once for each event of a frame.
+	public class Event {
+		public static Event current;
+		public EventType type;
+	}
+
+	public enum EventType { MouseUp, Repaint, Layout }
+
+	// Records each texture drawn at the frame's repaint in Engine.drawn, with GUI.color's alpha;
+	// a button is pressed on the mouse-up event of a tap inside it.
 	public static class GUI {
 		public static GUISkin skin;
 		public static Color color = new Color(1, 1, 1, 1);
 
 		public static void DrawTexture (Rect position, Texture image) {
-			Engine.drawn.Add((image.name, position, color.a));
+			if(Event.current.type == EventType.Repaint)
+				Engine.drawn.Add((image.name, position, color.a));
 		}
 
 		public static bool Button (Rect position, Texture image) {
 			DrawTexture(position, image);
-			return Input.tap.HasValue && position.Contains(Input.tap.Value);
+			return Event.current.type == EventType.MouseUp && position.Contains(Input.tap.Value);
 		}
 	}
 }
