@@ -205,10 +205,10 @@ public class GameManager : MonoBehaviour {
 		else if(gameState == 3){
 			int highestScore = PlayerPrefs.GetInt("highestScore");
 			
-			int highestThousand = (int)(highestScore/1000);
-			int highestHundred = (int)((highestScore%1000)/100);
-			int highestTen = (int)((highestScore%100)/10);
-			int highestOne = (int)(highestScore%10);
+			int highestThousand = highestScore/1000;
+			int highestHundred = (highestScore%1000)/100;
+			int highestTen = (highestScore%100)/10;
+			int highestOne = highestScore%10;
 			// When the best score is past four digits, both lines shift left and the best is drawn
 			// as chaoshen; the current score also uses chaoshen if it is that large.
 			if(highestScore > 9999){

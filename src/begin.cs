@@ -105,10 +105,10 @@ public class begin : MonoBehaviour {
 				isStatistics = false;
 			int highestScore = PlayerPrefs.GetInt("highestScore");
 			
-			int thousand = (int)(highestScore/1000);
-			int hundred = (int)((highestScore%1000)/100);
-			int ten = (int)((highestScore%100)/10);
-			int one = (int)(highestScore%10);
+			int thousand = highestScore/1000;
+			int hundred = (highestScore%1000)/100;
+			int ten = (highestScore%100)/10;
+			int one = highestScore%10;
 			// Past four digits the best score is shown as a top rank badge in both the score and
 			// rank slots instead of digits.
 			if(highestScore > 9999){
